@@ -1,0 +1,706 @@
+using UnityEngine;
+
+public class ChangeArmor : MonoBehaviour
+{
+	private CharacterCost cost;
+	private ChangeBody body;
+
+		// Armor ////////////////////////////////////////////////////////////////////////////////////////////
+
+	private enum submenu{Helm,Chest,ChestFull, Should,Gloves,Pants,Belt,Boots,Helm_f,Chest_f,Should_f,Chest_f_Full,Gloves_f,Pants_f,Belt_f,Boots_f};
+	private submenu submenuSelected;
+
+	private string HelmName;
+	public GameObject[] Helm;
+	private GameObject HelmInst;
+	private string ChestName;
+	public GameObject[] Chest;
+	private GameObject ChestInst;
+	private string ChestFullName;
+	public GameObject[] ChestFull;
+	private GameObject ChestFullInst;
+	private string ShouldName;
+	public GameObject[] Should;
+	private GameObject ShouldInst;
+	private string GlovesName;
+	public GameObject[] Gloves; 
+	private GameObject GlovesInst;
+	private string PantsName;
+	public GameObject[] Pants;
+	private GameObject PantsInst;
+	private string BeltName;
+	public GameObject[] Belt;
+	private GameObject BeltInst;
+	private string BootsName; 
+	public GameObject[] Boots;
+	private GameObject BootsInst;
+
+	public GameObject[] Helm_f; 
+	public GameObject[] Chest_f; 
+	public GameObject[] Chest_f_Full;
+	public GameObject[] Should_f;
+	public GameObject[] Gloves_f;
+	public GameObject[] Pants_f; 
+	public GameObject[] Belt_f;
+	public GameObject[] Boots_f;
+
+	public GUISkin mySkin;
+	public GUISkin mySkin2;
+
+	void Start() {
+				cost = gameObject.GetComponent<CharacterCost>();
+				body = gameObject.GetComponent<ChangeBody>();
+		submenuSelected = submenu.Helm;
+	}
+
+	void Update () {
+	}
+
+	void OnGUI () {
+		if (cost.selected == CharacterCost.selections.Armor) {
+			GUI.skin = mySkin;
+			GUI.Box (new Rect(5,15,80,180),"Armor");
+			GUI.skin = mySkin;
+			if(body.Mesh_female_head.active==true)
+			{
+			if(GUI.Button(new Rect(10,40,70,25),"Helm_F")) {
+					submenuSelected = submenu.Helm_f;
+						}
+
+			if(GUI.Button(new Rect(10,70,70,25),"Chest_F")) {
+				submenuSelected = submenu.Chest_f;
+			}
+
+				if(GUI.Button(new Rect(10,100,70,25),"ChestFull_F")) {
+					submenuSelected = submenu.Chest_f_Full;
+				}
+
+			if(GUI.Button(new Rect(10,130,70,25),"Shoulders_F")) {
+				submenuSelected = submenu.Should_f;
+			}
+
+			if(GUI.Button(new Rect(10,160,70,25),"Gloves_F")) {
+				submenuSelected = submenu.Gloves_f;
+			}
+
+			if(GUI.Button(new Rect(10,190,70,25),"Pants_F")) {
+				submenuSelected = submenu.Pants_f;
+			}
+
+			if(GUI.Button(new Rect(10,220,70,25),"Belt_F")) {
+				submenuSelected = submenu.Belt_f;
+			}
+
+			if(GUI.Button(new Rect(10,250,70,25),"Boots_F")) {
+				submenuSelected = submenu.Boots_f;
+			}
+			}else{
+				if(GUI.Button(new Rect(10,40,70,25),"Helm")) {
+					submenuSelected = submenu.Helm;
+						}
+
+
+
+			if(GUI.Button(new Rect(10,70,70,25),"Chest")) {
+				submenuSelected = submenu.Chest;
+			}
+
+			if(GUI.Button(new Rect(10,100,70,25),"ChestFull")) {
+				submenuSelected = submenu.ChestFull;
+			}
+
+			if(GUI.Button(new Rect(10,130,70,25),"Shoulders")) {
+				submenuSelected = submenu.Should;
+			}
+
+			if(GUI.Button(new Rect(10,160,70,25),"Gloves")) {
+				submenuSelected = submenu.Gloves;
+			}
+
+			if(GUI.Button(new Rect(10,190,70,25),"Pants")) {
+				submenuSelected = submenu.Pants;
+			}
+
+			if(GUI.Button(new Rect(10,220,70,25),"Belt")) {
+				submenuSelected = submenu.Belt;
+			}
+
+			if(GUI.Button(new Rect(10,250,70,25),"Boots")) {
+				submenuSelected = submenu.Boots;
+			}
+			}
+			GUI.skin = mySkin;
+			switch(submenuSelected) {
+			case submenu.Helm:
+				GUI.Box (new Rect(90,15,95,205),"Helm");
+				for(var i = 0; i < Helm.Length; i++) {
+					var humanize = i % 3 * 30 + 95 ;
+					var dy = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+						if(HelmName == HelmName){
+							Destroy(HelmInst);
+						}
+						
+							
+						HelmName = Helm[i].name;
+						var HelmObj = Instantiate(Resources.Load("Armor/"+HelmName)) as GameObject;
+						HelmInst = HelmObj;
+						Destroy (HelmObj);
+					
+						AddHelm();
+					}
+			}
+				break;
+			case submenu.Chest:
+				GUI.Box (new Rect(90,15,95,205),"Chest");
+				for(var i = 0; i < Chest.Length; i++) {
+					var humanize = i % 3 * 30 + 95 ;
+					var dy = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+						if(ChestName == ChestName){
+							Destroy(ChestInst);
+						}
+
+						
+						if(i >= 1){
+							body.Mesh_male_torso.active = false;
+							body.Mesh_male_arms.active = true;
+						}
+						if(i <= 0){
+							body.Mesh_male_torso.active = true;
+							body.Mesh_male_arms.active = false;
+						}
+							
+						ChestName = Chest[i].name;
+						var ChestObj = Instantiate(Resources.Load("Armor/"+ChestName)) as GameObject;
+						ChestInst = ChestObj;
+						Destroy (ChestObj);
+					
+						AddChest();
+					}
+				}
+				break;
+			case submenu.ChestFull:
+				GUI.Box (new Rect(90,15,95,205),"ChestFull");
+				for(var i = 0; i < ChestFull.Length; i++) {
+					var humanize = i % 3 * 30 + 95 ;
+					var dy = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+						if(ChestName == ChestName){
+							Destroy(ChestInst);
+						}
+						
+						
+						if(i >= 1){
+							body.Mesh_male_torso.active = false;
+							body.Mesh_male_arms.active = false;
+						}
+						if(i <= 0){
+							body.Mesh_male_torso.active = true;
+							body.Mesh_male_arms.active = false;
+						}
+						
+						ChestName = ChestFull[i].name;
+						var ChestObj = Instantiate(Resources.Load("Armor/"+ChestName)) as GameObject;
+						ChestInst = ChestObj;
+						Destroy (ChestObj);
+						
+						AddChest();
+					}
+				}
+			break;
+			case submenu.Should:
+				GUI.Box (new Rect(90,15,95,205),"Shoulder");
+				for(var i = 0; i < Should.Length; i++) {
+					var humanize = i % 3 * 30 + 95 ;
+					var dy = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+						if(ShouldName == ShouldName){
+							Destroy(ShouldInst);
+						}
+							
+						ShouldName = Should[i].name;
+						var ShouldObj = Instantiate(Resources.Load("Armor/"+ShouldName)) as GameObject;
+						ShouldInst = ShouldObj;
+						Destroy (ShouldObj);
+					
+						AddShould();
+					}
+				}
+				break;
+			case submenu.Gloves:
+				GUI.Box (new Rect(90,15,95,205),"Gloves");
+				for(var i = 0; i < Gloves.Length; i++) {
+					var humanize = i % 3 * 30 + 95 ;
+					var dy = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+						if(GlovesName == GlovesName){
+							Destroy(GlovesInst);
+						}
+						
+						if(i >= 1){
+							body.Mesh_male_hands.active = false;
+						}
+						if(i <= 0){
+							body.Mesh_male_hands.active = true;
+						}
+							
+						GlovesName = Gloves[i].name;
+						var GlovesObj = Instantiate(Resources.Load("Armor/"+GlovesName)) as GameObject;
+						GlovesInst = GlovesObj;
+						Destroy (GlovesObj);
+					
+						AddGloves();
+					}
+				}
+				break;
+			case submenu.Pants:
+				GUI.Box (new Rect(90,15,95,205),"Pants");
+				for(var i = 0; i < Pants.Length; i++) {
+					var humanize = i % 3 * 30 + 95 ;
+					var dy = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+						if(PantsName == PantsName){
+							Destroy(PantsInst);
+						}
+						
+						if(i >= 1){
+							body.Mesh_male_legs.active = false;
+						}
+						if(i <= 0){
+							body.Mesh_male_legs.active = true;
+						}
+							
+						PantsName = Pants[i].name;
+						var PantsObj = Instantiate(Resources.Load("Armor/"+PantsName)) as GameObject;
+						PantsInst = PantsObj;
+						Destroy (PantsObj);
+					
+						AddPants();
+					}
+				}
+				break;
+			case submenu.Belt:
+				GUI.Box (new Rect(90,15,95,205),"Belt");
+				for(var i = 0; i < Belt.Length; i++) {
+					var humanize = i % 3 * 30 + 95 ;
+					var dy = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+						if(BeltName == BeltName){
+							Destroy(BeltInst);
+						}
+							
+						BeltName = Belt[i].name;
+						var BeltObj = Instantiate(Resources.Load("Armor/"+BeltName)) as GameObject;
+						BeltInst = BeltObj;
+						Destroy (BeltObj);
+					
+						AddBelt();
+					}
+				}
+				break;
+			case submenu.Boots:
+				GUI.Box (new Rect(90,15,95,205),"Boots");
+				for(var i = 0; i < Boots.Length; i++) {
+					var humanize = i % 3 * 30 + 95 ;
+					var dy = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+						if(BootsName == BootsName){
+							Destroy(BootsInst);
+						}
+							
+						BootsName = Boots[i].name;
+						var BootsObj = Instantiate(Resources.Load("Armor/"+BootsName)) as GameObject;
+						BootsInst = BootsObj;
+						Destroy (BootsObj);
+					
+						AddBoots();
+					}
+				}
+				break;
+			case submenu.Helm_f:
+				GUI.Box (new Rect(90,15,95,205),"Helm_f");
+				for(var i = 0; i < Helm_f.Length; i++) {
+					var humanize = i % 3 * 30 + 95 ;
+					var dy = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+						if(HelmName == HelmName){
+							Destroy(HelmInst);
+						}
+						
+						HelmName = Helm_f[i].name;
+						var HelmObj = Instantiate(Resources.Load("Armor/"+HelmName)) as GameObject;
+						HelmInst = HelmObj;
+						Destroy (HelmObj);
+						
+						AddHelm();
+					}
+				}
+				break;
+			case submenu.Chest_f:
+				GUI.Box (new Rect(90,15,95,205),"Chest_f");
+				for(var i = 0; i < Chest_f.Length; i++) {
+					var humanize = i % 3 * 30 + 95 ;
+					var dy = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+						if(ChestName == ChestName){
+							Destroy(ChestInst);
+						}
+						if(i >= 1){
+							body.Mesh_female_torso.active = false;
+							body.Mesh_female_arms.active = true;
+							body.Mesh_female_neck.active = true;
+						}
+						if(i <= 0){
+							body.Mesh_female_torso.active = true;
+							body.Mesh_female_arms.active = false;
+							body.Mesh_female_neck.active = false;
+						}
+						
+						ChestName = Chest_f[i].name;
+						var ChestObj = Instantiate(Resources.Load("Armor/"+ChestName)) as GameObject;
+						ChestInst = ChestObj;
+						Destroy (ChestObj);
+						
+						AddChest();
+					}
+				}
+				break;
+			
+			case submenu.Chest_f_Full:
+				GUI.Box (new Rect(90,15,95,205),"Chest_f_Full");
+				for(var i = 0; i < Chest_f_Full.Length; i++) {
+					var humanize = i % 3 * 30 + 95 ;
+					var dy = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+						if(ChestName == ChestName){
+							Destroy(ChestInst);
+						}
+						
+						
+						if(i >= 1){
+							body.Mesh_female_torso.active = false;
+							body.Mesh_female_arms.active = false;
+							body.Mesh_female_neck.active = true;
+						}
+						if(i <= 0){
+							body.Mesh_female_torso.active = true;
+							body.Mesh_female_arms.active = false;
+							body.Mesh_female_neck.active = false;
+						}
+						
+						ChestName = Chest_f_Full[i].name;
+						var ChestObj = Instantiate(Resources.Load("Armor/"+ChestName)) as GameObject;
+						ChestInst = ChestObj;
+						Destroy (ChestObj);
+						
+						AddChest();
+					}
+				}
+				break;
+
+			case submenu.Should_f:
+				GUI.Box (new Rect(90,15,95,205),"Shoulder_f");
+				for(var i = 0; i < Should_f.Length; i++) {
+					var humanize = i % 3 * 30 + 95 ;
+					var dy = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+						if(ShouldName == ShouldName){
+							Destroy(ShouldInst);
+						}
+						
+						ShouldName = Should_f[i].name;
+						var ShouldObj = Instantiate(Resources.Load("Armor/"+ShouldName)) as GameObject;
+						ShouldInst = ShouldObj;
+						Destroy (ShouldObj);
+						
+						AddShould();
+					}
+				}
+				break;
+			case submenu.Gloves_f:
+				GUI.Box (new Rect(90,15,95,205),"Gloves_f");
+				for(var i = 0; i < Gloves_f.Length; i++) {
+					var humanize = i % 3 * 30 + 95 ;
+					var dy = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+						if(GlovesName == GlovesName){
+							Destroy(GlovesInst);
+						}
+						
+						if(i >= 1){
+							body.Mesh_female_hands.active = false;
+						}
+						if(i <= 0){
+							body.Mesh_female_hands.active = true;
+						}
+						GlovesName = Gloves_f[i].name;
+						var GlovesObj = Instantiate(Resources.Load("Armor/"+GlovesName)) as GameObject;
+						GlovesInst = GlovesObj;
+						Destroy (GlovesObj);
+						
+						AddGloves();
+					}
+				}
+				break;
+			case submenu.Pants_f:
+				GUI.Box (new Rect(90,15,95,205),"Pants_f");
+				for(var i = 0; i < Pants_f.Length; i++) {
+					var humanize = i % 3 * 30 + 95 ;
+					var dy = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+						if(PantsName == PantsName){
+							Destroy(PantsInst);
+						}
+						if(i >= 1){
+							body.Mesh_female_legs.active = false;
+						}
+						if(i <= 0){
+							body.Mesh_female_legs.active = true;
+						}
+						PantsName = Pants_f[i].name;
+						var PantsObj = Instantiate(Resources.Load("Armor/"+PantsName)) as GameObject;
+						PantsInst = PantsObj;
+						Destroy (PantsObj);
+						
+						AddPants();
+					}
+				}
+				break;
+			case submenu.Belt_f:
+				GUI.Box (new Rect(90,15,95,205),"Belt_f");
+				for(var i = 0; i < Belt_f.Length; i++) {
+					var humanize = i % 3 * 30 + 95 ;
+					var dy = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+						if(BeltName == BeltName){
+							Destroy(BeltInst);
+						}
+						
+						BeltName = Belt_f[i].name;
+						var BeltObj = Instantiate(Resources.Load("Armor/"+BeltName)) as GameObject;
+						BeltInst = BeltObj;
+						Destroy (BeltObj);
+						
+						AddBelt();
+					}
+				}
+				break;
+			case submenu.Boots_f:
+				GUI.Box (new Rect(90,15,95,205),"Boots_f");
+				for(var i = 0; i < Boots_f.Length; i++) {
+					var humanize = i % 3 * 30 + 95 ;
+					var dy = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+						if(BootsName == BootsName){
+							Destroy(BootsInst);
+						}
+						
+						BootsName = Boots_f[i].name;
+						var BootsObj = Instantiate(Resources.Load("Armor/"+BootsName)) as GameObject;
+						BootsInst = BootsObj;
+						Destroy (BootsObj);
+						
+						AddBoots();
+					}
+				}
+				break;
+			}
+		}
+	}
+
+	void AddHelm() {
+		SkinnedMeshRenderer[] ThisRenderers = HelmInst.GetComponentsInChildren<SkinnedMeshRenderer>();
+		foreach(SkinnedMeshRenderer ThisRenderer in ThisRenderers) {
+			ProcessBonedObjectHelm(ThisRenderer);
+		}
+	}
+	void ProcessBonedObjectHelm(SkinnedMeshRenderer ThisRenderer) {
+		
+		// make a new gameobject to assign the renderer and mesh to
+		HelmInst = new GameObject(ThisRenderer.gameObject.name);
+		//make it a child of this game object
+		HelmInst.transform.parent=transform;
+		
+		// add the skinned mesh renderer
+		SkinnedMeshRenderer NewRend = HelmInst.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
+		
+		// will need to reference this players bones
+		Transform[] RendBones = new Transform[ThisRenderer.bones.Length];
+		for(int c = 0; c < ThisRenderer.bones.Length; c++) {
+			RendBones[c] = FindChildByName(ThisRenderer.bones[c].name,transform);
+		}
+		NewRend.bones = RendBones;
+		NewRend.sharedMesh = ThisRenderer.sharedMesh;
+		NewRend.materials = ThisRenderer.materials; // set the correct materials
+	}	
+
+	void AddChest() {
+		SkinnedMeshRenderer[] ThisRenderers = ChestInst.GetComponentsInChildren<SkinnedMeshRenderer>();
+		foreach(SkinnedMeshRenderer ThisRenderer in ThisRenderers) {
+			ProcessBonedObjectChest(ThisRenderer);
+		}
+	}
+	void ProcessBonedObjectChest(SkinnedMeshRenderer ThisRenderer) {
+
+		
+		// make a new gameobject to assign the renderer and mesh to
+		ChestInst = new GameObject(ThisRenderer.gameObject.name);
+		//make it a child of this game object
+		ChestInst.transform.parent=transform;
+		
+		// add the skinned mesh renderer
+		SkinnedMeshRenderer NewRend = ChestInst.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
+		
+		// will need to reference this players bones
+		Transform[] RendBones = new Transform[ThisRenderer.bones.Length];
+		for(int c = 0; c < ThisRenderer.bones.Length; c++) {
+			RendBones[c] = FindChildByName(ThisRenderer.bones[c].name,transform);
+		}
+		NewRend.bones = RendBones;
+		NewRend.sharedMesh = ThisRenderer.sharedMesh;
+		NewRend.materials = ThisRenderer.materials; // set the correct materials
+	}
+	void AddShould() {
+		SkinnedMeshRenderer[] ThisRenderers = ShouldInst.GetComponentsInChildren<SkinnedMeshRenderer>();
+		foreach(SkinnedMeshRenderer ThisRenderer in ThisRenderers) {
+			ProcessBonedObjectShould(ThisRenderer);
+		}
+	}
+	void ProcessBonedObjectShould(SkinnedMeshRenderer ThisRenderer) {
+		
+		
+		// make a new gameobject to assign the renderer and mesh to
+		ShouldInst = new GameObject(ThisRenderer.gameObject.name);
+		//make it a child of this game object
+		ShouldInst.transform.parent=transform;
+		
+		// add the skinned mesh renderer
+		SkinnedMeshRenderer NewRend = ShouldInst.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
+		
+		// will need to reference this players bones
+		Transform[] RendBones = new Transform[ThisRenderer.bones.Length];
+		for(int c = 0; c < ThisRenderer.bones.Length; c++) {
+			RendBones[c] = FindChildByName(ThisRenderer.bones[c].name,transform);
+		}
+		NewRend.bones = RendBones;
+		NewRend.sharedMesh = ThisRenderer.sharedMesh;
+		NewRend.materials = ThisRenderer.materials; // set the correct materials
+	}
+	void AddGloves() {
+		SkinnedMeshRenderer[] ThisRenderers = GlovesInst.GetComponentsInChildren<SkinnedMeshRenderer>();
+		foreach(SkinnedMeshRenderer ThisRenderer in ThisRenderers) {
+			ProcessBonedObjectGloves(ThisRenderer);
+		}
+	}
+	void ProcessBonedObjectGloves(SkinnedMeshRenderer ThisRenderer) {
+		
+		
+		// make a new gameobject to assign the renderer and mesh to
+		GlovesInst = new GameObject(ThisRenderer.gameObject.name);
+		//make it a child of this game object
+		GlovesInst.transform.parent=transform;
+		
+		// add the skinned mesh renderer
+		SkinnedMeshRenderer NewRend = GlovesInst.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
+		
+		// will need to reference this players bones
+		Transform[] RendBones = new Transform[ThisRenderer.bones.Length];
+		for(int c = 0; c < ThisRenderer.bones.Length; c++) {
+			RendBones[c] = FindChildByName(ThisRenderer.bones[c].name,transform);
+		}
+		NewRend.bones = RendBones;
+		NewRend.sharedMesh = ThisRenderer.sharedMesh;
+		NewRend.materials = ThisRenderer.materials; // set the correct materials
+	}
+	void AddPants() {
+		SkinnedMeshRenderer[] ThisRenderers = PantsInst.GetComponentsInChildren<SkinnedMeshRenderer>();
+		foreach(SkinnedMeshRenderer ThisRenderer in ThisRenderers) {
+			ProcessBonedObjectPants(ThisRenderer);
+		}
+	}
+	void ProcessBonedObjectPants(SkinnedMeshRenderer ThisRenderer) {
+		
+		
+		// make a new gameobject to assign the renderer and mesh to
+		PantsInst = new GameObject(ThisRenderer.gameObject.name);
+		//make it a child of this game object
+		PantsInst.transform.parent=transform;
+		
+		// add the skinned mesh renderer
+		SkinnedMeshRenderer NewRend = PantsInst.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
+		
+		// will need to reference this players bones
+		Transform[] RendBones = new Transform[ThisRenderer.bones.Length];
+		for(int c = 0; c < ThisRenderer.bones.Length; c++) {
+			RendBones[c] = FindChildByName(ThisRenderer.bones[c].name,transform);
+		}
+		NewRend.bones = RendBones;
+		NewRend.sharedMesh = ThisRenderer.sharedMesh;
+		NewRend.materials = ThisRenderer.materials; // set the correct materials
+	}
+	void AddBelt() {
+		SkinnedMeshRenderer[] ThisRenderers = BeltInst.GetComponentsInChildren<SkinnedMeshRenderer>();
+		foreach(SkinnedMeshRenderer ThisRenderer in ThisRenderers) {
+			ProcessBonedObjectBelt(ThisRenderer);
+		}
+	}
+	void ProcessBonedObjectBelt(SkinnedMeshRenderer ThisRenderer) {
+		
+		
+		// make a new gameobject to assign the renderer and mesh to
+		BeltInst = new GameObject(ThisRenderer.gameObject.name);
+		//make it a child of this game object
+		BeltInst.transform.parent=transform;
+		
+		// add the skinned mesh renderer
+		SkinnedMeshRenderer NewRend = BeltInst.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
+		
+		// will need to reference this players bones
+		Transform[] RendBones = new Transform[ThisRenderer.bones.Length];
+		for(int c = 0; c < ThisRenderer.bones.Length; c++) {
+			RendBones[c] = FindChildByName(ThisRenderer.bones[c].name,transform);
+		}
+		NewRend.bones = RendBones;
+		NewRend.sharedMesh = ThisRenderer.sharedMesh;
+		NewRend.materials = ThisRenderer.materials; // set the correct materials
+	}
+	void AddBoots() {
+		SkinnedMeshRenderer[] ThisRenderers = BootsInst.GetComponentsInChildren<SkinnedMeshRenderer>();
+		foreach(SkinnedMeshRenderer ThisRenderer in ThisRenderers) {
+			ProcessBonedObjectBoots(ThisRenderer);
+		}
+	}
+	void ProcessBonedObjectBoots(SkinnedMeshRenderer ThisRenderer) {
+		
+		
+		// make a new gameobject to assign the renderer and mesh to
+		BootsInst = new GameObject(ThisRenderer.gameObject.name);
+		//make it a child of this game object
+		BootsInst.transform.parent=transform;
+		
+		// add the skinned mesh renderer
+		SkinnedMeshRenderer NewRend = BootsInst.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
+		
+		// will need to reference this players bones
+		Transform[] RendBones = new Transform[ThisRenderer.bones.Length];
+		for(int c = 0; c < ThisRenderer.bones.Length; c++) {
+			RendBones[c] = FindChildByName(ThisRenderer.bones[c].name,transform);
+		}
+		NewRend.bones = RendBones;
+		NewRend.sharedMesh = ThisRenderer.sharedMesh;
+		NewRend.materials = ThisRenderer.materials; // set the correct materials
+	}
+
+	Transform FindChildByName(string ThisName,Transform ThisGObj) {
+		if(ThisGObj.name == ThisName)
+			return ThisGObj.transform;
+		foreach(Transform child in ThisGObj)
+		{
+			Transform ret = FindChildByName(ThisName,child);
+			if(ret != null)
+				return ret;
+		}
+		return null;
+	}
+}
