@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// Marks a hero's magic shield.
+public class MagicShield : MonoBehaviour {
+}
