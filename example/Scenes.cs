@@ -58,7 +58,7 @@ public static class Scenes
 	{
 		GameObject g = obj(name, null, pos, typeof(Animator), typeof(Rigidbody), typeof(AudioSource), typeof(NavMeshAgent), typeof(RagdollHelper), typeof(SwitchColliders), typeof(myArmor));
 		g.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController("idle", "", "", "noatack");
-		box(g, new Vector3(0, 0.5f, 0), new Vector3(0.6f, 1.8f, 0.6f), false);
+		box(g, new Vector3(0, 0.9f, 0), new Vector3(0.6f, 2.8f, 0.6f), false);
 		GameObject hips = obj("Hips", g, new Vector3(0, 1, 0));
 		obj("LeftHand", hips, new Vector3(-0.3f, 0.2f, 0.3f));
 		GameObject hand = obj("RightHand", hips, new Vector3(0.3f, 0.2f, 0.3f));

@@ -143,6 +143,8 @@ public class UI : myMonoBehaviour
 
         }
         hint_anim.PlayInFixedTime("show_contexthint");
+        gettimer(8).interval = 300;
+        gettimer(8).enabled_ = true;
     }
 
     public void hidehint()
