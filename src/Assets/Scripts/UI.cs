@@ -628,6 +628,8 @@ public class UI : myMonoBehaviour
         {
             f1 = new Vector2(contact.x - h1 / 2, contact.y - h2 / 2);
             is_ok = true;            
+            firejoy_center.anchorMin = f1;
+            firejoy_center.anchorMax = new Vector2(f1.x + h1, f1.y + h2);
         }
 
         if (!iscontact && vars.firejoysticfingerid!=-1)
@@ -635,6 +637,8 @@ public class UI : myMonoBehaviour
             contact = getJoysticPosByOutFinger(vars.firejoysticfingerid, th, firebut);
             f1 = new Vector2(contact.x - h1 / 2, contact.y - h2 / 2);
             is_ok = true;
+            firejoy_center.anchorMin = f1;
+            firejoy_center.anchorMax = new Vector2(f1.x + h1, f1.y + h2);
         }
 
 
