@@ -174,7 +174,7 @@ public static class Scenes
 		GameObject door = obj("door", null, new Vector3(15, 0.5f, 5), typeof(Animator));
 		door.transform.rotation = Quaternion.Euler(0, -90, 0);
 		door.AddComponent<door_motor>();
-		obj("pig", null, new Vector3(25, 0.5f, 5), typeof(Animator), typeof(pig_motor));
+		obj("pig", null, new Vector3(35, 0.5f, 5), typeof(Animator), typeof(pig_motor));
 		box(GameObject.Find("pig"), new Vector3(0, 0.5f, 0), new Vector3(0.5f, 0.6f, 1f), true);
 		obj("horse", null, new Vector3(-5, 0.5f, 5), typeof(Animator), typeof(horseMotor));
 		obj("bow", null, new Vector3(5, 3, 25), typeof(bow));

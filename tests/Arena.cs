@@ -26,6 +26,22 @@ public static class Arena
 		Input.touches = touches;
 	}
 
+	public static GameObject Child(Component c, string name)
+	{
+		foreach (Transform t in c.transform) if (t.name == name) return t.gameObject;
+		return null;
+	}
+
+	// Swings a sword into the body of that hero, low under its atackplace, as an attack clip would, and back.
+	public static void Swing(Hero from, Hero into)
+	{
+		Transform sword = from.GetComponentInChildren<impact>().transform;
+		sword.position = into.hero_trans.position + new Vector3(0, 0.4f, -0.3f);
+		Engine.Frame(0.02f);
+		sword.localPosition = Vector3.zero;
+		Engine.Frame(0.02f);
+	}
+
 	// Takes an enemy out of the stock at that place, facing the hero, and lets it start.
 	public static Hero Enemy(Vector3 pos)
 	{
