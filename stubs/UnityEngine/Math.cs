@@ -76,7 +76,6 @@ namespace UnityEngine
 		// Unity's order: z, then x, then y.
 		public static Quaternion EulerAngles(float x, float y, float z) { return of(N.Quaternion.CreateFromYawPitchRoll(y, x, z)); }
 		public static Quaternion Euler(float x, float y, float z) { return EulerAngles(x * Mathf.Deg2Rad, y * Mathf.Deg2Rad, z * Mathf.Deg2Rad); }
-		public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
 		public static Quaternion Inverse(Quaternion q) { return of(N.Quaternion.Inverse(q.n)); }
 		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return of(N.Quaternion.Lerp(a.n, b.n, Mathf.Clamp01(t))); }
 		public static float Angle(Quaternion a, Quaternion b)

@@ -56,8 +56,6 @@ namespace UnityEngine
 		public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
 	}
 
-	public class MeshRenderer : Renderer { }
-
 	public class SkinnedMeshRenderer : Renderer
 	{
 		public Transform[] bones = new Transform[0];

@@ -197,7 +197,6 @@ namespace UnityEngine
 			set { localRotation_ = parent_ == null ? value : Quaternion.Inverse(parent_.rotation) * value; }
 		}
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Transform root { get { Transform t = this; while (t.parent_ != null) t = t.parent_; return t; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int i) { return children[i]; }
