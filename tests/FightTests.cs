@@ -20,6 +20,18 @@ public class FightTests
 		Hero e = GameObject.Find("enemy(Clone)").GetComponent<Hero>();
 		Vector3 front = door.transform.position - door.transform.rotation * new Vector3(0.8f, 0, 0.2f);
 		Assert.Equal(new Vector3(front.x, 0.5f, front.z), e.hero_trans.position);
+		Assert.True(Quaternion.Angle(door.transform.rotation * Quaternion.Euler(0, 180, 0), e.hero_trans.rotation) < 5);   // facing out of the door
+	}
+
+	[Fact]
+	public void ADestroyedDoorNoLongerAnswersTheHero()
+	{
+		Arena.Load();
+		Object.Destroy(door.gameObject);
+		Engine.Frame(0.02f);
+		vars.mainEv.HeroLoaded(Arena.hero.gameObject);   // a hero loaded again
+		Engine.Run(1f);   // the hero's square is checked at 2 s
+		Assert.Equal(0, vars.enemycount);
 	}
 
 	[Fact]

@@ -21,6 +21,10 @@ public class CamMotor: MonoBehaviour {
 
 	}
 
+	private void OnDestroy () {
+		vars.mainEv.onHeroLoad -=mainEv_onHeroLoad ;
+	}
+
 	void Start () {
 		GameObject camnull_object = GameObject.Find ("View_Cam_null");
 		camnull = camnull_object.GetComponent<Transform> () ;

@@ -13,7 +13,7 @@ public class door_motor : myMonoBehaviour {
 	public void pasteHero(){
 		Vector3 hp = door_trans.position-  door_trans.rotation*new Vector3(0.8f,0f,0.2f);
 		hp.y = 0.5f;
-		st.getHero(hp, door_trans.rotation*Quaternion.EulerAngles(0f,180f,0f));
+		st.getHero(hp, door_trans.rotation*Quaternion.Euler(0f,180f,0f));
 	}
 
 
@@ -54,6 +54,14 @@ public class door_motor : myMonoBehaviour {
 		st = GameObject.Find("Stock").GetComponent<Stock>();
 		if(vars.mainEv==null)vars.mainEv = new GlobalEvents();
 		vars.mainEv.onHeroLoad += mainEv_onHeroLoad;
+	}
+
+	void OnDestroy () {
+		vars.mainEv.onHeroLoad -= mainEv_onHeroLoad;
+		if(h!=null){
+			h.onEnterSquare -=onEnterSquare;
+			h.onLeaveSquare -=onLeaveSquare;
+		}
 	}
 
 	// Use this for initialization

@@ -60,6 +60,14 @@ public class pig_motor : myMonoBehaviour {
 			onLeaveSquare(mysq);
 		}
 	}
+
+	void OnDestroy(){
+		vars.mainEv.onHeroLoad -= mainEv_onHeroLoad;
+		if(h!=null){
+			h.onEnterSquare -=onEnterSquare;
+			h.onLeaveSquare -=onLeaveSquare;
+		}
+	}
 	
 	// Use this for initialization
 	void Start () {
