@@ -34,11 +34,13 @@ public class CustomisationTests
 	// The piece of that renderer's name on the character, and that its bone is the character's.
 	static SkinnedMeshRenderer Worn(string name)
 	{
-		GameObject g = Arena.Child(character.transform, name);
-		if (g == null) return null;
-		SkinnedMeshRenderer r = g.GetComponent<SkinnedMeshRenderer>();
-		Assert.Same(Arena.Child(character.transform, "Hips").transform, r.bones[0]);
-		return r;
+		foreach (SkinnedMeshRenderer r in character.GetComponentsInChildren<SkinnedMeshRenderer>())
+			if (r.name == name)
+			{
+				Assert.Same(Arena.Child(character.transform, "Hips").transform, r.bones[0]);
+				return r;
+			}
+		return null;
 	}
 
 	[Fact]
@@ -80,6 +82,10 @@ public class CustomisationTests
 		Assert.Same(body.MaleHeadTexture[1], body.Mesh_male_head.GetComponent<Renderer>().material.mainTexture);
 		Click("1", 1);
 		Assert.Same(body.EyeTextures[1], body.Eyes.GetComponent<Renderer>().material.mainTexture);
+		body.FemaleHeadTexture = new[] { body.FemaleHeadTexture[0] };   // fewer female faces than male ones
+		Click("1");
+		Click("0", 1);   // the eye buttons are still drawn
+		Assert.Same(body.EyeTextures[0], body.Eyes.GetComponent<Renderer>().material.mainTexture);
 	}
 
 	[Fact]
@@ -124,6 +130,30 @@ public class CustomisationTests
 		Click("1");
 		Assert.False(body.Mesh_male_legs.activeSelf);
 		Assert.NotNull(Worn("Pants1_mesh"));
+	}
+
+	[Fact]
+	public void ArmourOfTwoPartsComesOffWhole()
+	{
+		Load();
+		ChangeArmor a = character.GetComponent<ChangeArmor>();
+		string[] slots = { "Helm", "Chest", "Shoulders", "Gloves", "Pants", "Belt", "Boots" };
+		GameObject[] twoparts = { a.Helm[1], a.Chest[1], a.Should[1], a.Gloves[1], a.Pants[1], a.Belt[1], a.Boots[1] };
+		Click("Armor");
+		for (int k = 0; k < slots.Length; k++)
+		{
+			SkinnedMeshRenderer first = twoparts[k].GetComponentInChildren<SkinnedMeshRenderer>();
+			GameObject second = new GameObject(first.name + "2");
+			second.transform.parent = twoparts[k].transform;
+			second.AddComponent<SkinnedMeshRenderer>().bones = first.bones;
+			Click(slots[k]);
+			Click("1");
+			Assert.NotNull(Worn(first.name));
+			Assert.NotNull(Worn(first.name + "2"));
+			Click("0");
+			Assert.Null(Worn(first.name));
+			Assert.Null(Worn(first.name + "2"));
+		}
 	}
 
 	[Fact]

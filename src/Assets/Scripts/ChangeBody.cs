@@ -254,8 +254,8 @@ public class ChangeBody : MonoBehaviour
                     
                     if(GUI.Button(new Rect(x,y,25,25),i.ToString()))
                     {
-                            Mesh_male_head.GetComponent<Renderer>().materials[0].mainTexture = (Texture)MaleHeadTexture[i];
-                            Mesh_female_head.GetComponent<Renderer>().materials[0].mainTexture = (Texture)FemaleHeadTexture[i];
+                            if (i < MaleHeadTexture.Length) Mesh_male_head.GetComponent<Renderer>().materials[0].mainTexture = (Texture)MaleHeadTexture[i];
+                            if (i < FemaleHeadTexture.Length) Mesh_female_head.GetComponent<Renderer>().materials[0].mainTexture = (Texture)FemaleHeadTexture[i];
                     }
                 }
 
@@ -363,7 +363,7 @@ public class ChangeBody : MonoBehaviour
 					{
                     NewHairRenderer = GameObject.Find("New"+ HairName);
 
-                    NewHairRenderer.GetComponent<Renderer>().material.SetColor("_Color",HairColor[i]);
+                    if (NewHairRenderer) NewHairRenderer.GetComponent<Renderer>().material.SetColor("_Color",HairColor[i]);
 					}
 				}
 
@@ -383,7 +383,7 @@ public class ChangeBody : MonoBehaviour
                         {
                         NewFacialHairRenderer = GameObject.Find("New"+ FacialHairName);
 
-                        NewFacialHairRenderer.GetComponent<Renderer>().material.SetColor("_Color",FacialHairColor[i]);
+                        if (NewFacialHairRenderer) NewFacialHairRenderer.GetComponent<Renderer>().material.SetColor("_Color",FacialHairColor[i]);
                         }
                     }
                     
@@ -398,6 +398,9 @@ public class ChangeBody : MonoBehaviour
 	void AddHair()
 	{
 		SkinnedMeshRenderer[] AllRenderers = HairInst.GetComponentsInChildren<SkinnedMeshRenderer>();
+		// one holder for all its parts, so that the next choice destroys them all
+		HairInst = new GameObject (HairName);
+		HairInst.transform.parent = transform;
 		
 		foreach(SkinnedMeshRenderer ThisRenderer in AllRenderers)
 		{
@@ -408,6 +411,9 @@ public class ChangeBody : MonoBehaviour
     void AddFacialHair()
     {
         SkinnedMeshRenderer[] AllRenderers = FacialHairInst.GetComponentsInChildren<SkinnedMeshRenderer>();
+        // one holder for all its parts, so that the next choice destroys them all
+        FacialHairInst = new GameObject (FacialHairName);
+        FacialHairInst.transform.parent = transform;
         
         foreach(SkinnedMeshRenderer ThisRenderer in AllRenderers)
         {
@@ -419,11 +425,11 @@ public class ChangeBody : MonoBehaviour
 	void ProcessBonedObjectHair( SkinnedMeshRenderer ThisRenderer )
 	{
 		// Set the local game object
-		HairInst = new GameObject (ThisRenderer.gameObject.name);
-		HairInst.transform.parent = transform;
+		GameObject NewObj = new GameObject (ThisRenderer.gameObject.name);
+		NewObj.transform.parent = HairInst.transform;
 		
 		// Add the renderer.
-		SkinnedMeshRenderer NewRenderer = (HairInst.AddComponent (typeof(SkinnedMeshRenderer))) as SkinnedMeshRenderer;
+		SkinnedMeshRenderer NewRenderer = (NewObj.AddComponent (typeof(SkinnedMeshRenderer))) as SkinnedMeshRenderer;
 		
 		// Now get the bones list.
 		Transform[] NewBones = new Transform[ThisRenderer.bones.Length];
@@ -444,11 +450,11 @@ public class ChangeBody : MonoBehaviour
     void ProcessBonedObjectFacialHair( SkinnedMeshRenderer ThisRenderer )
     {
         // Set the local game object
-        FacialHairInst = new GameObject (ThisRenderer.gameObject.name);
-        FacialHairInst.transform.parent = transform;
+        GameObject NewObj = new GameObject (ThisRenderer.gameObject.name);
+        NewObj.transform.parent = FacialHairInst.transform;
         
         // Add the renderer.
-        SkinnedMeshRenderer NewRenderer = (FacialHairInst.AddComponent (typeof(SkinnedMeshRenderer))) as SkinnedMeshRenderer;
+        SkinnedMeshRenderer NewRenderer = (NewObj.AddComponent (typeof(SkinnedMeshRenderer))) as SkinnedMeshRenderer;
         
         // Now get the bones list.
         Transform[] NewBones = new Transform[ThisRenderer.bones.Length];

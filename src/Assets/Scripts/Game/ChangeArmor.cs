@@ -511,6 +511,9 @@ public class ChangeArmor : MonoBehaviour
 
 	void AddHelm() {
 		SkinnedMeshRenderer[] ThisRenderers = HelmInst.GetComponentsInChildren<SkinnedMeshRenderer>();
+		// one holder for all its parts, so that the next choice destroys them all
+		HelmInst = new GameObject(HelmName);
+		HelmInst.transform.parent=transform;
 		foreach(SkinnedMeshRenderer ThisRenderer in ThisRenderers) {
 			ProcessBonedObjectHelm(ThisRenderer);
 		}
@@ -518,12 +521,12 @@ public class ChangeArmor : MonoBehaviour
 	void ProcessBonedObjectHelm(SkinnedMeshRenderer ThisRenderer) {
 		
 		// make a new gameobject to assign the renderer and mesh to
-		HelmInst = new GameObject(ThisRenderer.gameObject.name);
-		//make it a child of this game object
-		HelmInst.transform.parent=transform;
+		GameObject NewObj = new GameObject(ThisRenderer.gameObject.name);
+		//make it a child of the holder
+		NewObj.transform.parent=HelmInst.transform;
 		
 		// add the skinned mesh renderer
-		SkinnedMeshRenderer NewRend = HelmInst.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
+		SkinnedMeshRenderer NewRend = NewObj.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
 		
 		// will need to reference this players bones
 		Transform[] RendBones = new Transform[ThisRenderer.bones.Length];
@@ -532,11 +535,14 @@ public class ChangeArmor : MonoBehaviour
 		}
 		NewRend.bones = RendBones;
 		NewRend.sharedMesh = ThisRenderer.sharedMesh;
-		NewRend.materials = ThisRenderer.materials; // set the correct materials
+		NewRend.sharedMaterials = ThisRenderer.sharedMaterials; // set the correct materials
 	}	
 
 	void AddChest() {
 		SkinnedMeshRenderer[] ThisRenderers = ChestInst.GetComponentsInChildren<SkinnedMeshRenderer>();
+		// one holder for all its parts, so that the next choice destroys them all
+		ChestInst = new GameObject(ChestName);
+		ChestInst.transform.parent=transform;
 		foreach(SkinnedMeshRenderer ThisRenderer in ThisRenderers) {
 			ProcessBonedObjectChest(ThisRenderer);
 		}
@@ -545,12 +551,12 @@ public class ChangeArmor : MonoBehaviour
 
 		
 		// make a new gameobject to assign the renderer and mesh to
-		ChestInst = new GameObject(ThisRenderer.gameObject.name);
-		//make it a child of this game object
-		ChestInst.transform.parent=transform;
+		GameObject NewObj = new GameObject(ThisRenderer.gameObject.name);
+		//make it a child of the holder
+		NewObj.transform.parent=ChestInst.transform;
 		
 		// add the skinned mesh renderer
-		SkinnedMeshRenderer NewRend = ChestInst.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
+		SkinnedMeshRenderer NewRend = NewObj.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
 		
 		// will need to reference this players bones
 		Transform[] RendBones = new Transform[ThisRenderer.bones.Length];
@@ -559,10 +565,13 @@ public class ChangeArmor : MonoBehaviour
 		}
 		NewRend.bones = RendBones;
 		NewRend.sharedMesh = ThisRenderer.sharedMesh;
-		NewRend.materials = ThisRenderer.materials; // set the correct materials
+		NewRend.sharedMaterials = ThisRenderer.sharedMaterials; // set the correct materials
 	}
 	void AddShould() {
 		SkinnedMeshRenderer[] ThisRenderers = ShouldInst.GetComponentsInChildren<SkinnedMeshRenderer>();
+		// one holder for all its parts, so that the next choice destroys them all
+		ShouldInst = new GameObject(ShouldName);
+		ShouldInst.transform.parent=transform;
 		foreach(SkinnedMeshRenderer ThisRenderer in ThisRenderers) {
 			ProcessBonedObjectShould(ThisRenderer);
 		}
@@ -571,12 +580,12 @@ public class ChangeArmor : MonoBehaviour
 		
 		
 		// make a new gameobject to assign the renderer and mesh to
-		ShouldInst = new GameObject(ThisRenderer.gameObject.name);
-		//make it a child of this game object
-		ShouldInst.transform.parent=transform;
+		GameObject NewObj = new GameObject(ThisRenderer.gameObject.name);
+		//make it a child of the holder
+		NewObj.transform.parent=ShouldInst.transform;
 		
 		// add the skinned mesh renderer
-		SkinnedMeshRenderer NewRend = ShouldInst.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
+		SkinnedMeshRenderer NewRend = NewObj.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
 		
 		// will need to reference this players bones
 		Transform[] RendBones = new Transform[ThisRenderer.bones.Length];
@@ -585,10 +594,13 @@ public class ChangeArmor : MonoBehaviour
 		}
 		NewRend.bones = RendBones;
 		NewRend.sharedMesh = ThisRenderer.sharedMesh;
-		NewRend.materials = ThisRenderer.materials; // set the correct materials
+		NewRend.sharedMaterials = ThisRenderer.sharedMaterials; // set the correct materials
 	}
 	void AddGloves() {
 		SkinnedMeshRenderer[] ThisRenderers = GlovesInst.GetComponentsInChildren<SkinnedMeshRenderer>();
+		// one holder for all its parts, so that the next choice destroys them all
+		GlovesInst = new GameObject(GlovesName);
+		GlovesInst.transform.parent=transform;
 		foreach(SkinnedMeshRenderer ThisRenderer in ThisRenderers) {
 			ProcessBonedObjectGloves(ThisRenderer);
 		}
@@ -597,12 +609,12 @@ public class ChangeArmor : MonoBehaviour
 		
 		
 		// make a new gameobject to assign the renderer and mesh to
-		GlovesInst = new GameObject(ThisRenderer.gameObject.name);
-		//make it a child of this game object
-		GlovesInst.transform.parent=transform;
+		GameObject NewObj = new GameObject(ThisRenderer.gameObject.name);
+		//make it a child of the holder
+		NewObj.transform.parent=GlovesInst.transform;
 		
 		// add the skinned mesh renderer
-		SkinnedMeshRenderer NewRend = GlovesInst.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
+		SkinnedMeshRenderer NewRend = NewObj.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
 		
 		// will need to reference this players bones
 		Transform[] RendBones = new Transform[ThisRenderer.bones.Length];
@@ -611,10 +623,13 @@ public class ChangeArmor : MonoBehaviour
 		}
 		NewRend.bones = RendBones;
 		NewRend.sharedMesh = ThisRenderer.sharedMesh;
-		NewRend.materials = ThisRenderer.materials; // set the correct materials
+		NewRend.sharedMaterials = ThisRenderer.sharedMaterials; // set the correct materials
 	}
 	void AddPants() {
 		SkinnedMeshRenderer[] ThisRenderers = PantsInst.GetComponentsInChildren<SkinnedMeshRenderer>();
+		// one holder for all its parts, so that the next choice destroys them all
+		PantsInst = new GameObject(PantsName);
+		PantsInst.transform.parent=transform;
 		foreach(SkinnedMeshRenderer ThisRenderer in ThisRenderers) {
 			ProcessBonedObjectPants(ThisRenderer);
 		}
@@ -623,12 +638,12 @@ public class ChangeArmor : MonoBehaviour
 		
 		
 		// make a new gameobject to assign the renderer and mesh to
-		PantsInst = new GameObject(ThisRenderer.gameObject.name);
-		//make it a child of this game object
-		PantsInst.transform.parent=transform;
+		GameObject NewObj = new GameObject(ThisRenderer.gameObject.name);
+		//make it a child of the holder
+		NewObj.transform.parent=PantsInst.transform;
 		
 		// add the skinned mesh renderer
-		SkinnedMeshRenderer NewRend = PantsInst.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
+		SkinnedMeshRenderer NewRend = NewObj.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
 		
 		// will need to reference this players bones
 		Transform[] RendBones = new Transform[ThisRenderer.bones.Length];
@@ -637,10 +652,13 @@ public class ChangeArmor : MonoBehaviour
 		}
 		NewRend.bones = RendBones;
 		NewRend.sharedMesh = ThisRenderer.sharedMesh;
-		NewRend.materials = ThisRenderer.materials; // set the correct materials
+		NewRend.sharedMaterials = ThisRenderer.sharedMaterials; // set the correct materials
 	}
 	void AddBelt() {
 		SkinnedMeshRenderer[] ThisRenderers = BeltInst.GetComponentsInChildren<SkinnedMeshRenderer>();
+		// one holder for all its parts, so that the next choice destroys them all
+		BeltInst = new GameObject(BeltName);
+		BeltInst.transform.parent=transform;
 		foreach(SkinnedMeshRenderer ThisRenderer in ThisRenderers) {
 			ProcessBonedObjectBelt(ThisRenderer);
 		}
@@ -649,12 +667,12 @@ public class ChangeArmor : MonoBehaviour
 		
 		
 		// make a new gameobject to assign the renderer and mesh to
-		BeltInst = new GameObject(ThisRenderer.gameObject.name);
-		//make it a child of this game object
-		BeltInst.transform.parent=transform;
+		GameObject NewObj = new GameObject(ThisRenderer.gameObject.name);
+		//make it a child of the holder
+		NewObj.transform.parent=BeltInst.transform;
 		
 		// add the skinned mesh renderer
-		SkinnedMeshRenderer NewRend = BeltInst.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
+		SkinnedMeshRenderer NewRend = NewObj.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
 		
 		// will need to reference this players bones
 		Transform[] RendBones = new Transform[ThisRenderer.bones.Length];
@@ -663,10 +681,13 @@ public class ChangeArmor : MonoBehaviour
 		}
 		NewRend.bones = RendBones;
 		NewRend.sharedMesh = ThisRenderer.sharedMesh;
-		NewRend.materials = ThisRenderer.materials; // set the correct materials
+		NewRend.sharedMaterials = ThisRenderer.sharedMaterials; // set the correct materials
 	}
 	void AddBoots() {
 		SkinnedMeshRenderer[] ThisRenderers = BootsInst.GetComponentsInChildren<SkinnedMeshRenderer>();
+		// one holder for all its parts, so that the next choice destroys them all
+		BootsInst = new GameObject(BootsName);
+		BootsInst.transform.parent=transform;
 		foreach(SkinnedMeshRenderer ThisRenderer in ThisRenderers) {
 			ProcessBonedObjectBoots(ThisRenderer);
 		}
@@ -675,12 +696,12 @@ public class ChangeArmor : MonoBehaviour
 		
 		
 		// make a new gameobject to assign the renderer and mesh to
-		BootsInst = new GameObject(ThisRenderer.gameObject.name);
-		//make it a child of this game object
-		BootsInst.transform.parent=transform;
+		GameObject NewObj = new GameObject(ThisRenderer.gameObject.name);
+		//make it a child of the holder
+		NewObj.transform.parent=BootsInst.transform;
 		
 		// add the skinned mesh renderer
-		SkinnedMeshRenderer NewRend = BootsInst.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
+		SkinnedMeshRenderer NewRend = NewObj.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
 		
 		// will need to reference this players bones
 		Transform[] RendBones = new Transform[ThisRenderer.bones.Length];
@@ -689,7 +710,7 @@ public class ChangeArmor : MonoBehaviour
 		}
 		NewRend.bones = RendBones;
 		NewRend.sharedMesh = ThisRenderer.sharedMesh;
-		NewRend.materials = ThisRenderer.materials; // set the correct materials
+		NewRend.sharedMaterials = ThisRenderer.sharedMaterials; // set the correct materials
 	}
 
 	Transform FindChildByName(string ThisName,Transform ThisGObj) {
