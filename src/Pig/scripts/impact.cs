@@ -101,7 +101,7 @@ public class impact : myMonoBehaviour {
 			Vector3 dir = obj.transform.position;
 			Vector3 center = gameObject.transform.position + Vector3.down*0.5f;
 			dir=dir-center + Vector3.up;
-			r.AddForce((dir - center) * 0.8f);
+			r.AddForce(dir * 0.8f);
 			
 			if(obj!= vars.mainhero){
 				half = h.half;
@@ -122,7 +122,7 @@ public class impact : myMonoBehaviour {
 				
 				//---скоро убить уже
 				if(half == 0){
-					source.clip  =(clips[Random.Range(1,2)]);
+					source.clip  =(clips[Random.Range(1,3)]);
 					int ot = Random.Range(0,9);
 					if(ot<5){
 						if(Dobj > Dobj2){

@@ -290,7 +290,7 @@ public class Hero : myMonoBehaviour
             }
         float dist = Vector2.Distance(me, target);
 
-        if (enemy_pos == -1) enemy_pos = Random.Range(0, vars.mainhero_script.enemyplaces.Length-1);
+        if (enemy_pos == -1) enemy_pos = Random.Range(0, vars.mainhero_script.enemyplaces.Length);
 
 
         if ((dist > 4.5f)&&(enemy_pos>=0))
@@ -383,7 +383,7 @@ public class Hero : myMonoBehaviour
         int i = 0;
         RaycastHit hit;
         Hero hh = null;
-        while (i < 8)
+        while (i < deg.Length)
         {
                 Ray ray = new Ray();
                 ray.origin = new Vector3(hero_trans.position.x, hero_trans.position.y + 1, hero_trans.position.z);
