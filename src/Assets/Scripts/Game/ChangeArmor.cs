@@ -134,9 +134,9 @@ public class ChangeArmor : MonoBehaviour
 			case submenu.Helm:
 				GUI.Box (new Rect(90,15,95,205),"Helm");
 				for(var i = 0; i < Helm.Length; i++) {
-					var humanize = i % 3 * 30 + 95 ;
-					var dy = Mathf.Abs(i / 3) * 30 + 40;
-					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+					var x = i % 3 * 30 + 95 ;
+					var y = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(x,y,25,25),i.ToString())) {
 						if(HelmName == HelmName){
 							Destroy(HelmInst);
 						}
@@ -154,9 +154,9 @@ public class ChangeArmor : MonoBehaviour
 			case submenu.Chest:
 				GUI.Box (new Rect(90,15,95,205),"Chest");
 				for(var i = 0; i < Chest.Length; i++) {
-					var humanize = i % 3 * 30 + 95 ;
-					var dy = Mathf.Abs(i / 3) * 30 + 40;
-					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+					var x = i % 3 * 30 + 95 ;
+					var y = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(x,y,25,25),i.ToString())) {
 						if(ChestName == ChestName){
 							Destroy(ChestInst);
 						}
@@ -183,9 +183,9 @@ public class ChangeArmor : MonoBehaviour
 			case submenu.ChestFull:
 				GUI.Box (new Rect(90,15,95,205),"ChestFull");
 				for(var i = 0; i < ChestFull.Length; i++) {
-					var humanize = i % 3 * 30 + 95 ;
-					var dy = Mathf.Abs(i / 3) * 30 + 40;
-					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+					var x = i % 3 * 30 + 95 ;
+					var y = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(x,y,25,25),i.ToString())) {
 						if(ChestName == ChestName){
 							Destroy(ChestInst);
 						}
@@ -212,9 +212,9 @@ public class ChangeArmor : MonoBehaviour
 			case submenu.Should:
 				GUI.Box (new Rect(90,15,95,205),"Shoulder");
 				for(var i = 0; i < Should.Length; i++) {
-					var humanize = i % 3 * 30 + 95 ;
-					var dy = Mathf.Abs(i / 3) * 30 + 40;
-					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+					var x = i % 3 * 30 + 95 ;
+					var y = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(x,y,25,25),i.ToString())) {
 						if(ShouldName == ShouldName){
 							Destroy(ShouldInst);
 						}
@@ -231,9 +231,9 @@ public class ChangeArmor : MonoBehaviour
 			case submenu.Gloves:
 				GUI.Box (new Rect(90,15,95,205),"Gloves");
 				for(var i = 0; i < Gloves.Length; i++) {
-					var humanize = i % 3 * 30 + 95 ;
-					var dy = Mathf.Abs(i / 3) * 30 + 40;
-					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+					var x = i % 3 * 30 + 95 ;
+					var y = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(x,y,25,25),i.ToString())) {
 						if(GlovesName == GlovesName){
 							Destroy(GlovesInst);
 						}
@@ -257,9 +257,9 @@ public class ChangeArmor : MonoBehaviour
 			case submenu.Pants:
 				GUI.Box (new Rect(90,15,95,205),"Pants");
 				for(var i = 0; i < Pants.Length; i++) {
-					var humanize = i % 3 * 30 + 95 ;
-					var dy = Mathf.Abs(i / 3) * 30 + 40;
-					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+					var x = i % 3 * 30 + 95 ;
+					var y = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(x,y,25,25),i.ToString())) {
 						if(PantsName == PantsName){
 							Destroy(PantsInst);
 						}
@@ -283,9 +283,9 @@ public class ChangeArmor : MonoBehaviour
 			case submenu.Belt:
 				GUI.Box (new Rect(90,15,95,205),"Belt");
 				for(var i = 0; i < Belt.Length; i++) {
-					var humanize = i % 3 * 30 + 95 ;
-					var dy = Mathf.Abs(i / 3) * 30 + 40;
-					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+					var x = i % 3 * 30 + 95 ;
+					var y = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(x,y,25,25),i.ToString())) {
 						if(BeltName == BeltName){
 							Destroy(BeltInst);
 						}
@@ -302,9 +302,9 @@ public class ChangeArmor : MonoBehaviour
 			case submenu.Boots:
 				GUI.Box (new Rect(90,15,95,205),"Boots");
 				for(var i = 0; i < Boots.Length; i++) {
-					var humanize = i % 3 * 30 + 95 ;
-					var dy = Mathf.Abs(i / 3) * 30 + 40;
-					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+					var x = i % 3 * 30 + 95 ;
+					var y = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(x,y,25,25),i.ToString())) {
 						if(BootsName == BootsName){
 							Destroy(BootsInst);
 						}
@@ -321,9 +321,9 @@ public class ChangeArmor : MonoBehaviour
 			case submenu.Helm_f:
 				GUI.Box (new Rect(90,15,95,205),"Helm_f");
 				for(var i = 0; i < Helm_f.Length; i++) {
-					var humanize = i % 3 * 30 + 95 ;
-					var dy = Mathf.Abs(i / 3) * 30 + 40;
-					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+					var x = i % 3 * 30 + 95 ;
+					var y = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(x,y,25,25),i.ToString())) {
 						if(HelmName == HelmName){
 							Destroy(HelmInst);
 						}
@@ -340,9 +340,9 @@ public class ChangeArmor : MonoBehaviour
 			case submenu.Chest_f:
 				GUI.Box (new Rect(90,15,95,205),"Chest_f");
 				for(var i = 0; i < Chest_f.Length; i++) {
-					var humanize = i % 3 * 30 + 95 ;
-					var dy = Mathf.Abs(i / 3) * 30 + 40;
-					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+					var x = i % 3 * 30 + 95 ;
+					var y = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(x,y,25,25),i.ToString())) {
 						if(ChestName == ChestName){
 							Destroy(ChestInst);
 						}
@@ -370,9 +370,9 @@ public class ChangeArmor : MonoBehaviour
 			case submenu.Chest_f_Full:
 				GUI.Box (new Rect(90,15,95,205),"Chest_f_Full");
 				for(var i = 0; i < Chest_f_Full.Length; i++) {
-					var humanize = i % 3 * 30 + 95 ;
-					var dy = Mathf.Abs(i / 3) * 30 + 40;
-					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+					var x = i % 3 * 30 + 95 ;
+					var y = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(x,y,25,25),i.ToString())) {
 						if(ChestName == ChestName){
 							Destroy(ChestInst);
 						}
@@ -402,9 +402,9 @@ public class ChangeArmor : MonoBehaviour
 			case submenu.Should_f:
 				GUI.Box (new Rect(90,15,95,205),"Shoulder_f");
 				for(var i = 0; i < Should_f.Length; i++) {
-					var humanize = i % 3 * 30 + 95 ;
-					var dy = Mathf.Abs(i / 3) * 30 + 40;
-					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+					var x = i % 3 * 30 + 95 ;
+					var y = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(x,y,25,25),i.ToString())) {
 						if(ShouldName == ShouldName){
 							Destroy(ShouldInst);
 						}
@@ -421,9 +421,9 @@ public class ChangeArmor : MonoBehaviour
 			case submenu.Gloves_f:
 				GUI.Box (new Rect(90,15,95,205),"Gloves_f");
 				for(var i = 0; i < Gloves_f.Length; i++) {
-					var humanize = i % 3 * 30 + 95 ;
-					var dy = Mathf.Abs(i / 3) * 30 + 40;
-					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+					var x = i % 3 * 30 + 95 ;
+					var y = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(x,y,25,25),i.ToString())) {
 						if(GlovesName == GlovesName){
 							Destroy(GlovesInst);
 						}
@@ -446,9 +446,9 @@ public class ChangeArmor : MonoBehaviour
 			case submenu.Pants_f:
 				GUI.Box (new Rect(90,15,95,205),"Pants_f");
 				for(var i = 0; i < Pants_f.Length; i++) {
-					var humanize = i % 3 * 30 + 95 ;
-					var dy = Mathf.Abs(i / 3) * 30 + 40;
-					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+					var x = i % 3 * 30 + 95 ;
+					var y = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(x,y,25,25),i.ToString())) {
 						if(PantsName == PantsName){
 							Destroy(PantsInst);
 						}
@@ -470,9 +470,9 @@ public class ChangeArmor : MonoBehaviour
 			case submenu.Belt_f:
 				GUI.Box (new Rect(90,15,95,205),"Belt_f");
 				for(var i = 0; i < Belt_f.Length; i++) {
-					var humanize = i % 3 * 30 + 95 ;
-					var dy = Mathf.Abs(i / 3) * 30 + 40;
-					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+					var x = i % 3 * 30 + 95 ;
+					var y = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(x,y,25,25),i.ToString())) {
 						if(BeltName == BeltName){
 							Destroy(BeltInst);
 						}
@@ -489,9 +489,9 @@ public class ChangeArmor : MonoBehaviour
 			case submenu.Boots_f:
 				GUI.Box (new Rect(90,15,95,205),"Boots_f");
 				for(var i = 0; i < Boots_f.Length; i++) {
-					var humanize = i % 3 * 30 + 95 ;
-					var dy = Mathf.Abs(i / 3) * 30 + 40;
-					if(GUI.Button(new Rect(humanize,dy,25,25),i.ToString())) {
+					var x = i % 3 * 30 + 95 ;
+					var y = Mathf.Abs(i / 3) * 30 + 40;
+					if(GUI.Button(new Rect(x,y,25,25),i.ToString())) {
 						if(BootsName == BootsName){
 							Destroy(BootsInst);
 						}
