@@ -15,8 +15,7 @@ public class Bilboard : myMonoBehaviour
 	public void ontimer1(){
 		gettimer(1).enabled_ = false;
 		if(oldhalf != hs.half){
-			float t2  = 0f ;
-			t2 = hs.half / 100f ;
+			float t2 = hs.half / 100f ;
 			if (hs == null) {
 				t2= 0;
 			}

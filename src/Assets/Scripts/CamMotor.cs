@@ -26,8 +26,7 @@ public class CamMotor: MonoBehaviour {
 	}
 
 	void Start () {
-		GameObject camnull_object = GameObject.Find ("View_Cam_null");
-		camnull = camnull_object.GetComponent<Transform> () ;
+		camnull = GameObject.Find ("View_Cam_null").GetComponent<Transform> () ;
 		disanim = GameObject.Find ("View_Cam").GetComponent<disableAnimator>() ;
 		Camera mycam =GameObject.Find ("View_Cam").GetComponent<Camera>() ;
 		float[] surfaceness = new float[32]{

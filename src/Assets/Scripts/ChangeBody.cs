@@ -254,8 +254,8 @@ public class ChangeBody : MonoBehaviour
                     
                     if(GUI.Button(new Rect(x,y,25,25),i.ToString()))
                     {
-                            if (i < MaleHeadTexture.Length) Mesh_male_head.GetComponent<Renderer>().materials[0].mainTexture = (Texture)MaleHeadTexture[i];
-                            if (i < FemaleHeadTexture.Length) Mesh_female_head.GetComponent<Renderer>().materials[0].mainTexture = (Texture)FemaleHeadTexture[i];
+                            if (i < MaleHeadTexture.Length) Mesh_male_head.GetComponent<Renderer>().materials[0].mainTexture = MaleHeadTexture[i];
+                            if (i < FemaleHeadTexture.Length) Mesh_female_head.GetComponent<Renderer>().materials[0].mainTexture = FemaleHeadTexture[i];
                     }
                 }
 
@@ -271,7 +271,7 @@ public class ChangeBody : MonoBehaviour
 
                         if(GUI.Button(new Rect(x,y,25,25),i.ToString()))
                         {
-                            Eyes.GetComponent<Renderer>().material.mainTexture = (Texture)EyeTextures[i];
+                            Eyes.GetComponent<Renderer>().material.mainTexture = EyeTextures[i];
 
                         }
                     }
@@ -308,9 +308,8 @@ public class ChangeBody : MonoBehaviour
                         }
 
                         HairName = Hair[i].name;
-                        GameObject Hairtemp = (GameObject)Instantiate(Resources.Load("Hair/"+HairName));
-                        HairInst = Hairtemp;
-                        Destroy(Hairtemp);
+                        HairInst = (GameObject)Instantiate(Resources.Load("Hair/"+HairName));
+                        Destroy(HairInst);
 
                         AddHair();
                   
@@ -339,9 +338,8 @@ public class ChangeBody : MonoBehaviour
                             }
 
                             FacialHairName = FacialHair[i].name;
-                            GameObject Hairtemp = (GameObject)Instantiate(Resources.Load("Hair/"+FacialHairName));
-                            FacialHairInst = Hairtemp;
-                            Destroy(Hairtemp);
+                            FacialHairInst = (GameObject)Instantiate(Resources.Load("Hair/"+FacialHairName));
+                            Destroy(FacialHairInst);
 
                             AddFacialHair();
                   

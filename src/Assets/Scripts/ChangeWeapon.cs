@@ -92,9 +92,8 @@ public class ChangeWeapon : MonoBehaviour
                             }
 
                             RhandName = RhandWeapons[i].name;
-                            GameObject Rhtemp = (GameObject)Instantiate(Resources.Load("Weapons/"+RhandName),RhandParent.transform.position,RhandParent.transform.rotation);
-                            Rhtemp.transform.parent = RhandParent.transform;
-                            RhInst = Rhtemp;
+                            RhInst = (GameObject)Instantiate(Resources.Load("Weapons/"+RhandName),RhandParent.transform.position,RhandParent.transform.rotation);
+                            RhInst.transform.parent = RhandParent.transform;
                         }
                     }
                 break;
@@ -117,9 +116,8 @@ public class ChangeWeapon : MonoBehaviour
                             }
                             
                             LhandName = LhandWeapons[i].name;
-                            GameObject Lhtemp = (GameObject)Instantiate(Resources.Load("Weapons/"+LhandName),LhandParent.transform.position,LhandParent.transform.rotation);
-                            Lhtemp.transform.parent = LhandParent.transform;
-                            LhInst = Lhtemp;
+                            LhInst = (GameObject)Instantiate(Resources.Load("Weapons/"+LhandName),LhandParent.transform.position,LhandParent.transform.rotation);
+                            LhInst.transform.parent = LhandParent.transform;
                         }
                     }
                     break;
@@ -143,9 +141,8 @@ public class ChangeWeapon : MonoBehaviour
                             }
                             
                             RhandName = LargeWeapons[i].name;
-                            GameObject Lwtemp = (GameObject)Instantiate(Resources.Load("Weapons/"+RhandName),RhandParent.transform.position,RhandParent.transform.rotation);
-                            Lwtemp.transform.parent = RhandParent.transform;
-                            RhInst = Lwtemp;
+                            RhInst = (GameObject)Instantiate(Resources.Load("Weapons/"+RhandName),RhandParent.transform.position,RhandParent.transform.rotation);
+                            RhInst.transform.parent = RhandParent.transform;
                         }
                     }
                     break;
@@ -168,9 +165,8 @@ public class ChangeWeapon : MonoBehaviour
                             }
                             
                             ShieldName = ShieldWeapons[i].name;
-                            GameObject Stemp = (GameObject)Instantiate(Resources.Load("Weapons/"+ShieldName),ShieldParent.transform.position,ShieldParent.transform.rotation);
-                            Stemp.transform.parent = ShieldParent.transform;
-                            ShieldInst = Stemp;
+                            ShieldInst = (GameObject)Instantiate(Resources.Load("Weapons/"+ShieldName),ShieldParent.transform.position,ShieldParent.transform.rotation);
+                            ShieldInst.transform.parent = ShieldParent.transform;
                         }
                     }
                 break;

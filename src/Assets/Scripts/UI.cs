@@ -61,8 +61,7 @@ public class UI : myMonoBehaviour
             vars.mainhero_script.half += 0.07f;
         }
         vars.mainhero_script.half = Mathf.Clamp(vars.mainhero_script.half, 0f, 100f);
-        float bottom = 0;
-        bottom = vars.mainhero_script.half/100f;
+        float bottom = vars.mainhero_script.half/100f;
         halfbegun.anchorMin = new Vector2(0f, bottom);
         halfbegun.anchoredPosition = new Vector2(0f, 0f);
         float step = 20;
@@ -211,7 +210,7 @@ public class UI : myMonoBehaviour
 
     void selectAspect()
     {
-        float aspect = (float)Screen.width / (float)Screen.height;
+        float aspect = (float)Screen.width / Screen.height;
 
         if (vars.screenaspect != aspect)
         {

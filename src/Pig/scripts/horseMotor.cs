@@ -10,8 +10,7 @@ public class horseMotor : MonoBehaviour {
 		Vector3 mdir = Vector3.Lerp(horse_trans.position, horse_trans.position + horse_trans.forward, speed * Time.deltaTime *2f );
 		horse_trans.position = mdir;
 		
-		float rp=0f;
-		rp = Mathf.Abs(rotate) * 270;
+		float rp = Mathf.Abs(rotate) * 270;
 		if(rotate<0)rp=-rp;
 		Quaternion r = Quaternion.Lerp(horse_trans.rotation, horse_trans.rotation*Quaternion.Euler(0, rp, 0), Mathf.Abs(rotate) * Time.deltaTime *2f );
 		horse_trans.rotation = r;

@@ -20,8 +20,7 @@ public class impact : myMonoBehaviour {
 
 		if(gettimer(1).enabled_) return;
 
-		float ow=0;
-		ow =hero_anim.GetLayerWeight(3);
+		float ow =hero_anim.GetLayerWeight(3);
 		if(ow < 0.8f)return;
 
 		GameObject obj = other.gameObject;

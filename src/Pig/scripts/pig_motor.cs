@@ -17,8 +17,7 @@ public class pig_motor : myMonoBehaviour {
 		Vector3 mdir = Vector3.Lerp(pig_trans.position, pig_trans.position + pig_trans.forward, speed * Time.deltaTime *0.5f );
 		pig_trans.position = mdir;
 		
-		float rp=0f;
-		rp = Mathf.Abs(rotate) * 270;
+		float rp = Mathf.Abs(rotate) * 270;
 		if(rotate<0)rp=-rp;
 		Quaternion r = Quaternion.Lerp(pig_trans.rotation, pig_trans.rotation*Quaternion.Euler(0, rp, 0), Mathf.Abs(rotate) * Time.deltaTime *2f );
 		pig_trans.rotation = r;

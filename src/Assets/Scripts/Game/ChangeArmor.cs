@@ -143,9 +143,8 @@ public class ChangeArmor : MonoBehaviour
 						
 							
 						HelmName = Helm[i].name;
-						var HelmObj = Instantiate(Resources.Load("Armor/"+HelmName)) as GameObject;
-						HelmInst = HelmObj;
-						Destroy (HelmObj);
+						HelmInst = Instantiate(Resources.Load("Armor/"+HelmName)) as GameObject;
+						Destroy (HelmInst);
 					
 						AddHelm();
 					}
@@ -172,9 +171,8 @@ public class ChangeArmor : MonoBehaviour
 						}
 							
 						ChestName = Chest[i].name;
-						var ChestObj = Instantiate(Resources.Load("Armor/"+ChestName)) as GameObject;
-						ChestInst = ChestObj;
-						Destroy (ChestObj);
+						ChestInst = Instantiate(Resources.Load("Armor/"+ChestName)) as GameObject;
+						Destroy (ChestInst);
 					
 						AddChest();
 					}
@@ -201,9 +199,8 @@ public class ChangeArmor : MonoBehaviour
 						}
 						
 						ChestName = ChestFull[i].name;
-						var ChestObj = Instantiate(Resources.Load("Armor/"+ChestName)) as GameObject;
-						ChestInst = ChestObj;
-						Destroy (ChestObj);
+						ChestInst = Instantiate(Resources.Load("Armor/"+ChestName)) as GameObject;
+						Destroy (ChestInst);
 						
 						AddChest();
 					}
@@ -220,9 +217,8 @@ public class ChangeArmor : MonoBehaviour
 						}
 							
 						ShouldName = Should[i].name;
-						var ShouldObj = Instantiate(Resources.Load("Armor/"+ShouldName)) as GameObject;
-						ShouldInst = ShouldObj;
-						Destroy (ShouldObj);
+						ShouldInst = Instantiate(Resources.Load("Armor/"+ShouldName)) as GameObject;
+						Destroy (ShouldInst);
 					
 						AddShould();
 					}
@@ -246,9 +242,8 @@ public class ChangeArmor : MonoBehaviour
 						}
 							
 						GlovesName = Gloves[i].name;
-						var GlovesObj = Instantiate(Resources.Load("Armor/"+GlovesName)) as GameObject;
-						GlovesInst = GlovesObj;
-						Destroy (GlovesObj);
+						GlovesInst = Instantiate(Resources.Load("Armor/"+GlovesName)) as GameObject;
+						Destroy (GlovesInst);
 					
 						AddGloves();
 					}
@@ -272,9 +267,8 @@ public class ChangeArmor : MonoBehaviour
 						}
 							
 						PantsName = Pants[i].name;
-						var PantsObj = Instantiate(Resources.Load("Armor/"+PantsName)) as GameObject;
-						PantsInst = PantsObj;
-						Destroy (PantsObj);
+						PantsInst = Instantiate(Resources.Load("Armor/"+PantsName)) as GameObject;
+						Destroy (PantsInst);
 					
 						AddPants();
 					}
@@ -291,9 +285,8 @@ public class ChangeArmor : MonoBehaviour
 						}
 							
 						BeltName = Belt[i].name;
-						var BeltObj = Instantiate(Resources.Load("Armor/"+BeltName)) as GameObject;
-						BeltInst = BeltObj;
-						Destroy (BeltObj);
+						BeltInst = Instantiate(Resources.Load("Armor/"+BeltName)) as GameObject;
+						Destroy (BeltInst);
 					
 						AddBelt();
 					}
@@ -310,9 +303,8 @@ public class ChangeArmor : MonoBehaviour
 						}
 							
 						BootsName = Boots[i].name;
-						var BootsObj = Instantiate(Resources.Load("Armor/"+BootsName)) as GameObject;
-						BootsInst = BootsObj;
-						Destroy (BootsObj);
+						BootsInst = Instantiate(Resources.Load("Armor/"+BootsName)) as GameObject;
+						Destroy (BootsInst);
 					
 						AddBoots();
 					}
@@ -329,9 +321,8 @@ public class ChangeArmor : MonoBehaviour
 						}
 						
 						HelmName = Helm_f[i].name;
-						var HelmObj = Instantiate(Resources.Load("Armor/"+HelmName)) as GameObject;
-						HelmInst = HelmObj;
-						Destroy (HelmObj);
+						HelmInst = Instantiate(Resources.Load("Armor/"+HelmName)) as GameObject;
+						Destroy (HelmInst);
 						
 						AddHelm();
 					}
@@ -358,9 +349,8 @@ public class ChangeArmor : MonoBehaviour
 						}
 						
 						ChestName = Chest_f[i].name;
-						var ChestObj = Instantiate(Resources.Load("Armor/"+ChestName)) as GameObject;
-						ChestInst = ChestObj;
-						Destroy (ChestObj);
+						ChestInst = Instantiate(Resources.Load("Armor/"+ChestName)) as GameObject;
+						Destroy (ChestInst);
 						
 						AddChest();
 					}
@@ -390,9 +380,8 @@ public class ChangeArmor : MonoBehaviour
 						}
 						
 						ChestName = Chest_f_Full[i].name;
-						var ChestObj = Instantiate(Resources.Load("Armor/"+ChestName)) as GameObject;
-						ChestInst = ChestObj;
-						Destroy (ChestObj);
+						ChestInst = Instantiate(Resources.Load("Armor/"+ChestName)) as GameObject;
+						Destroy (ChestInst);
 						
 						AddChest();
 					}
@@ -410,9 +399,8 @@ public class ChangeArmor : MonoBehaviour
 						}
 						
 						ShouldName = Should_f[i].name;
-						var ShouldObj = Instantiate(Resources.Load("Armor/"+ShouldName)) as GameObject;
-						ShouldInst = ShouldObj;
-						Destroy (ShouldObj);
+						ShouldInst = Instantiate(Resources.Load("Armor/"+ShouldName)) as GameObject;
+						Destroy (ShouldInst);
 						
 						AddShould();
 					}
@@ -435,9 +423,8 @@ public class ChangeArmor : MonoBehaviour
 							body.Mesh_female_hands.active = true;
 						}
 						GlovesName = Gloves_f[i].name;
-						var GlovesObj = Instantiate(Resources.Load("Armor/"+GlovesName)) as GameObject;
-						GlovesInst = GlovesObj;
-						Destroy (GlovesObj);
+						GlovesInst = Instantiate(Resources.Load("Armor/"+GlovesName)) as GameObject;
+						Destroy (GlovesInst);
 						
 						AddGloves();
 					}
@@ -459,9 +446,8 @@ public class ChangeArmor : MonoBehaviour
 							body.Mesh_female_legs.active = true;
 						}
 						PantsName = Pants_f[i].name;
-						var PantsObj = Instantiate(Resources.Load("Armor/"+PantsName)) as GameObject;
-						PantsInst = PantsObj;
-						Destroy (PantsObj);
+						PantsInst = Instantiate(Resources.Load("Armor/"+PantsName)) as GameObject;
+						Destroy (PantsInst);
 						
 						AddPants();
 					}
@@ -478,9 +464,8 @@ public class ChangeArmor : MonoBehaviour
 						}
 						
 						BeltName = Belt_f[i].name;
-						var BeltObj = Instantiate(Resources.Load("Armor/"+BeltName)) as GameObject;
-						BeltInst = BeltObj;
-						Destroy (BeltObj);
+						BeltInst = Instantiate(Resources.Load("Armor/"+BeltName)) as GameObject;
+						Destroy (BeltInst);
 						
 						AddBelt();
 					}
@@ -497,9 +482,8 @@ public class ChangeArmor : MonoBehaviour
 						}
 						
 						BootsName = Boots_f[i].name;
-						var BootsObj = Instantiate(Resources.Load("Armor/"+BootsName)) as GameObject;
-						BootsInst = BootsObj;
-						Destroy (BootsObj);
+						BootsInst = Instantiate(Resources.Load("Armor/"+BootsName)) as GameObject;
+						Destroy (BootsInst);
 						
 						AddBoots();
 					}

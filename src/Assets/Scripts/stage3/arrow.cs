@@ -27,8 +27,7 @@ public class arrow : myMonoBehaviour {
 	public GameObject root;
 	public void ontimer1(){
 		    gettimer(1).enabled_=false;
-		    GameObject me=base.gameObject;
-			GameObject.Destroy(me.GetComponent<FixedJoint>());
+			GameObject.Destroy(gameObject.GetComponent<FixedJoint>());
 			GameObject.Destroy(root);
 	}
 

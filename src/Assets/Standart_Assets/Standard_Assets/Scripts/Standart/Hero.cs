@@ -466,7 +466,6 @@ public class Hero : myMonoBehaviour
 			id = hero.WeaponPrepare;
 			if (id>0)
 			{
-				w = 0;
 				w = hero_anim.GetLayerWeight(id);
             if (w < 1)
             {
@@ -552,8 +551,7 @@ public class Hero : myMonoBehaviour
     IEnumerator cor_reaction()
     {
         float max = 0.4f;
-            float w;
-            w = hero_anim.GetLayerWeight(5);
+            float w = hero_anim.GetLayerWeight(5);
             while (w < max)
             {
                     w += 0.01f;
@@ -572,8 +570,7 @@ public class Hero : myMonoBehaviour
     IEnumerator cor_releaseSwordAtack()
 	{
         StopCoroutine("cor_StartSwordAtack");
-        float w = 0;
-        w = hero_anim.GetLayerWeight(3);
+        float w = hero_anim.GetLayerWeight(3);
         while (w > 0)
         {
             w -= 3 * Time.deltaTime;
@@ -588,8 +585,7 @@ public class Hero : myMonoBehaviour
         StopCoroutine("cor_releaseSwordAtack");
         qt = hero_trans.rotation;
         back_to_qt = true;
-        float w = 0;
-        w = hero_anim.GetLayerWeight(3);
+        float w = hero_anim.GetLayerWeight(3);
         while (w < 1)
         {
             w += 3 * Time.deltaTime;
@@ -632,8 +628,7 @@ public class Hero : myMonoBehaviour
                 atackwork = false;
                 return;
             }
-            float w = 0;
-            w = hero_anim.GetLayerWeight(3);
+            float w = hero_anim.GetLayerWeight(3);
             if (w > 0)
             {
                 gettimer(4).enabled_ = false;
@@ -833,7 +828,7 @@ public class Hero : myMonoBehaviour
         tognd();
         if (gameObject.name != "hero")
         {
-            face_mat.mainTexture = (Texture2D)Resources.Load("Face_M/Face_M_"+System.Convert.ToString(Random.Range(0,9))) as Texture2D;
+            face_mat.mainTexture = (Texture2D)Resources.Load("Face_M/Face_M_"+System.Convert.ToString(Random.Range(0,9)));
         }
         if (!armorcreated) gameObject.GetComponent<myArmor>().createarmor();
 
@@ -911,8 +906,7 @@ public class Hero : myMonoBehaviour
 		if (res.z>0)
 				angle = -angle;
 		
-		float vx = hero.speed;
-			vx = 0;
+		float vx = 0;
 		if (dist>0.8f)
 		{
 			vx = 0.1f;
