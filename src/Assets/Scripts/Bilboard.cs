@@ -15,11 +15,11 @@ public class Bilboard : myMonoBehaviour
 	public void ontimer1(){
 		gettimer(1).enabled_ = false;
 		if(oldhalf != hs.half){
-			float t2 = hs.half / 100f ;
+			float fill = hs.half / 100f ;
 			if (hs == null) {
-				t2= 0;
+				fill= 0;
 			}
-			halfimg.anchorMax = new Vector2(t2, 1 ) ;
+			halfimg.anchorMax = new Vector2(fill, 1 ) ;
 			halfimg.anchoredPosition = new Vector2(0.0f, 0.0f);
 		}
 		oldhalf = hs.half ;

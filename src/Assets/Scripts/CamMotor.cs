@@ -29,13 +29,13 @@ public class CamMotor: MonoBehaviour {
 		camnull = GameObject.Find ("View_Cam_null").GetComponent<Transform> () ;
 		disanim = GameObject.Find ("View_Cam").GetComponent<disableAnimator>() ;
 		Camera mycam =GameObject.Find ("View_Cam").GetComponent<Camera>() ;
-		float[] surfaceness = new float[32]{
+		float[] culldistances = new float[32]{
 			0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f,
 			0f, 0f, 0f, 40f, 100f, 90f, 50f, 40f,
 			70f, 0f, 0f, 0f, 0f, 0f, 0f, 0f,
 			0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f
 		};
-		mycam.layerCullDistances=surfaceness;
+		mycam.layerCullDistances=culldistances;
 	}
 
 	public void moveCamNull () {

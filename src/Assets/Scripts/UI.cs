@@ -217,7 +217,7 @@ public class UI : myMonoBehaviour
             vars.loaded = false;
             vars.screenaspect = aspect;
             
-            bool yes = false;
+            bool matched = false;
 
             aspect_16_9.SetActive(false);
             aspect_16_10.SetActive(false);
@@ -227,7 +227,7 @@ public class UI : myMonoBehaviour
                 cur_template.SetActive(false);
                 aspect_16_9.SetActive(true);
                 cur_template = aspect_16_9;
-                yes = true;
+                matched = true;
             }
 
             if (Mathf.Abs(aspect - 1.6f) < 0.01f)
@@ -235,10 +235,10 @@ public class UI : myMonoBehaviour
                 cur_template.SetActive(false);
                 aspect_16_10.SetActive(true);
                 cur_template = aspect_16_10;
-                yes = true;
+                matched = true;
             }
 
-            if (!yes)
+            if (!matched)
             {
                 cur_template.SetActive(false);
                 aspect_16_10.SetActive(true);
@@ -266,17 +266,17 @@ public class UI : myMonoBehaviour
 
     Vector2 getJoysticPosByOutFinger(int id, Touch[] th, RectTransform joystic)
     {
-        bool ga = false;
+        bool found = false;
         int i = 0;
         for (i = 0; i < th.Length; i++)
         {
             if (th[i].fingerId == id)
             {
-                ga = true;
+                found = true;
                 break;
             }
         }
-        if (!ga) return new Vector2(0.5f, 0.5f);
+        if (!found) return new Vector2(0.5f, 0.5f);
 
         float h1 = joystic.anchorMax.x - joystic.anchorMin.x;
         float h2 = joystic.anchorMax.y - joystic.anchorMin.y;
@@ -289,12 +289,12 @@ public class UI : myMonoBehaviour
 
         Vector2 f2 = new Vector2(th[i].position.x, th[i].position.y);
 
-        Vector2 fal = f2 - f1;
-        fal = fal / fal.magnitude;  //направление             
-        fal = new Vector2((fal.x + 1) * 0.5f, (fal.y + 1) * 0.5f);
+        Vector2 dir = f2 - f1;
+        dir = dir / dir.magnitude;  //направление             
+        dir = new Vector2((dir.x + 1) * 0.5f, (dir.y + 1) * 0.5f);
 
 
-        return fal;
+        return dir;
     }
 
     public void finishrotate()

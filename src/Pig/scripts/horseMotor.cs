@@ -7,8 +7,8 @@ public class horseMotor : MonoBehaviour {
 	void OnAnimatorMove(){
 		float speed = horse_anim.GetFloat("speed");
 		float rotate = horse_anim.GetFloat("rotate");
-		Vector3 mdir = Vector3.Lerp(horse_trans.position, horse_trans.position + horse_trans.forward, speed * Time.deltaTime *2f );
-		horse_trans.position = mdir;
+		Vector3 pos = Vector3.Lerp(horse_trans.position, horse_trans.position + horse_trans.forward, speed * Time.deltaTime *2f );
+		horse_trans.position = pos;
 		
 		float rp = Mathf.Abs(rotate) * 270;
 		if(rotate<0)rp=-rp;

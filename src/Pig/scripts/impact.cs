@@ -58,8 +58,8 @@ public class impact : myMonoBehaviour {
 
 		if(obj==null)return;
 
-		float Dobj=0;
-		float Dobj2=1;
+		float dleft=0;
+		float dright=1;
 
 		float half = 0;
 		if(h!=null){
@@ -76,11 +76,11 @@ public class impact : myMonoBehaviour {
 			Vector3 lp = aref.GetBoneTransform(HumanBodyBones.LeftHand).position;
 			Vector3 rp = aref.GetBoneTransform(HumanBodyBones.RightHand).position;
 			
-			Dobj = Vector3.Distance(sword.position, lp);
-			Dobj2 = Vector3.Distance(sword.position, rp);
+			dleft = Vector3.Distance(sword.position, lp);
+			dright = Vector3.Distance(sword.position, rp);
 			
 			
-			if(Dobj<Dobj2){
+			if(dleft<dright){
 				h.react_left();
 			}
 			else{
@@ -124,7 +124,7 @@ public class impact : myMonoBehaviour {
 					source.clip  =(clips[Random.Range(1,3)]);
 					int ot = Random.Range(0,9);
 					if(ot<5){
-						if(Dobj > Dobj2){
+						if(dleft > dright){
 							disanim.playClip(1);
 						}
 						else{

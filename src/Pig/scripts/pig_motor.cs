@@ -14,8 +14,8 @@ public class pig_motor : myMonoBehaviour {
 	void OnAnimatorMove(){
 		float speed = pig_anim.GetFloat("speed");
 		float rotate = pig_anim.GetFloat("rotate");
-		Vector3 mdir = Vector3.Lerp(pig_trans.position, pig_trans.position + pig_trans.forward, speed * Time.deltaTime *0.5f );
-		pig_trans.position = mdir;
+		Vector3 pos = Vector3.Lerp(pig_trans.position, pig_trans.position + pig_trans.forward, speed * Time.deltaTime *0.5f );
+		pig_trans.position = pos;
 		
 		float rp = Mathf.Abs(rotate) * 270;
 		if(rotate<0)rp=-rp;

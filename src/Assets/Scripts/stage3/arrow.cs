@@ -14,9 +14,9 @@ public class arrow : myMonoBehaviour {
 		Rigidbody r=col.GetComponent<Rigidbody>();
 		if(r!=null)
 		{
-			join=true;Rigidbody r3=gameObject.GetComponent<Rigidbody>();
-			r3.constraints=RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezeRotationY;	
-			r3.mass=150;r3.drag=2; r3.angularDrag=10;
+			join=true;Rigidbody mybody=gameObject.GetComponent<Rigidbody>();
+			mybody.constraints=RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezeRotationY;	
+			mybody.mass=150;mybody.drag=2; mybody.angularDrag=10;
 		}
 		if(col.tag=="Platform")return;
 		Hero h=col.GetComponentInParent<Hero>();if(h==null)return;

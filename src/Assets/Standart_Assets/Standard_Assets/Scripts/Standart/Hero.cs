@@ -275,11 +275,11 @@ public class Hero : myMonoBehaviour
             {
             if (curenemy != null)
                 {
-                Vector2 refertome = new Vector2(curenemy.transform.position.x, curenemy.transform.position.z);
-                float distmeforme = Vector2.Distance(me, refertome);
-                if (distmeforme < 2)
+                Vector2 enemypos = new Vector2(curenemy.transform.position.x, curenemy.transform.position.z);
+                float enemydist = Vector2.Distance(me, enemypos);
+                if (enemydist < 2)
                 {
-                    target = refertome;
+                    target = enemypos;
                 }
                 else target = me;
             }
@@ -897,12 +897,12 @@ public class Hero : myMonoBehaviour
             Destroy(gameObject);
             return;
         }
-        Vector2 vch = tar - pos;
-		Vector2 vch1 = vch / vch.magnitude;
+        Vector2 way = tar - pos;
+		Vector2 dir = way / way.magnitude;
 		Vector2 forw = new Vector2(hero_trans.forward.x,hero_trans.forward.z);
 
-		float angle = Vector2.Angle(forw,vch1);
-		Vector3 res = Vector3.Cross(forw,vch1);
+		float angle = Vector2.Angle(forw,dir);
+		Vector3 res = Vector3.Cross(forw,dir);
 		if (res.z>0)
 				angle = -angle;
 		
