@@ -20,7 +20,7 @@ public class Bilboard : myMonoBehaviour
 				fill= 0;
 			}
 			halfimg.anchorMax = new Vector2(fill, 1 ) ;
-			halfimg.anchoredPosition = new Vector2(0.0f, 0.0f);
+			halfimg.anchoredPosition = Vector2.zero;
 		}
 		oldhalf = hs.half ;
 		me.LookAt(me.position + m_Camera.rotation * Vector3.forward, m_Camera.rotation * Vector3.up);

@@ -46,8 +46,8 @@ public class UI : myMonoBehaviour
         gettimer(2).enabled_ = false;
         if (vars.mainhero_script.dead)
         {
-            halfbegun.anchorMin = new Vector2(0f, 0f);
-            halfbegun.anchoredPosition = new Vector2(0f, 0f);
+            halfbegun.anchorMin = Vector2.zero;
+            halfbegun.anchoredPosition = Vector2.zero;
             gettimer(2).enabled_ = true;
             return;
         }
@@ -63,7 +63,7 @@ public class UI : myMonoBehaviour
         vars.mainhero_script.half = Mathf.Clamp(vars.mainhero_script.half, 0f, 100f);
         float bottom = vars.mainhero_script.half/100f;
         halfbegun.anchorMin = new Vector2(0f, bottom);
-        halfbegun.anchoredPosition = new Vector2(0f, 0f);
+        halfbegun.anchoredPosition = Vector2.zero;
         float step = 20;
         if (vars.mainhero_script.half <step)
         {

@@ -7,9 +7,9 @@ public class disableAnimator : myMonoBehaviour {
 		gettimer(1).enabled_=false;
 		if(!anim.enabled){
 			me.localPosition=Vector3.Lerp(me.localPosition,Vector3.zero,0.05f);
-			me.localRotation=Quaternion.Lerp(me.localRotation,Quaternion.Euler(0,0,0),0.05f);
+			me.localRotation=Quaternion.Lerp(me.localRotation,Quaternion.identity,0.05f);
 		}
-		if((me.localPosition-Vector3.zero).sqrMagnitude>2 || Quaternion.Angle(me.localRotation,Quaternion.Euler(0,0,0))>1)
+		if(me.localPosition.sqrMagnitude>2 || Quaternion.Angle(me.localRotation,Quaternion.identity)>1)
 		gettimer(1).enabled_=true;
     }
 	

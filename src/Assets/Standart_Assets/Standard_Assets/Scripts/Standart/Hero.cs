@@ -243,7 +243,7 @@ public class Hero : myMonoBehaviour
     public void ontimer19()
     {
         gettimer(19).enabled_ = false;
-        hero_trans.rotation = Quaternion.EulerAngles(0, 0, 0);
+        hero_trans.rotation = Quaternion.identity;
     }
     public void ontimer4()
 	{
@@ -859,7 +859,7 @@ public class Hero : myMonoBehaviour
         {
             gettimer(19).interval = 20;
             gettimer(19).enabled_ = true;
-            vars.rotstart = Quaternion.Euler(0, 0, 0f);
+            vars.rotstart = Quaternion.identity;
             vars.joysticfingerid = -1;
             vars.firejoysticfingerid = -1;
             vars.swipefingerid = -1;
