@@ -1,4 +1,4 @@
-// Jobs 1 to 6: the start, and the touch controls of the arena.
+// The start, and the touch controls of the arena.
 using UnityEngine;
 using Xunit;
 

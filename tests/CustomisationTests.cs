@@ -1,4 +1,4 @@
-// Jobs 16 to 19: the customisation screen, driven by GUI clicks.
+// The customisation screen, driven by GUI clicks.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Jobs 8 to 10: doors, enemies and sword hits.
+// Doors, enemies and sword hits.
 using UnityEngine;
 using Xunit;
 

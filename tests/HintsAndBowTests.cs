@@ -1,4 +1,4 @@
-// Job 7 (hints) and job 11 (the bow of stage 3).
+// The hints, and the bow of stage 3.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;

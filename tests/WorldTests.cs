@@ -1,4 +1,4 @@
-// Jobs 12 to 15: the camera, the health bars, the animals and the clips' events.
+// The camera, the health bars, the animals and the clips' events.
 using UnityEngine;
 using Xunit;
 
